@@ -1,0 +1,4 @@
+/// <summary>
+/// Two values: TOP and BOTTOM.
+/// </summary>
+public enum Gravity {TOP, BOTTOM}
