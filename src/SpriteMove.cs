@@ -1,5 +1,13 @@
 using UnityEngine;
 using UnityEngine.UI;
+
+[System.Serializable]
+public class MoveStatus { //動作中の状態
+	public float waitTime; //待機時間
+	public Vector2 targetPosition; //ステップ終了時の目標の位置
+	public float actionVelocity = 1f; //何秒掛けてこのステップを終わらせるか
+	public bool holdStartingPosition; //ステップ開始位置からの相対位置にするかどうか
+}
  
 public class SpriteMove : MonoBehaviour {
 	/// <summary>
