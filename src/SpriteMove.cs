@@ -21,6 +21,7 @@ public class SpriteMove : MonoBehaviour {
 	private bool isActive;
 	private Vector2 position;
 	private Vector2 deltaScale;
+	private Vector2 stepTarget; //ステップ終了時の目標の位置
 	private int actionStep;
 	private float waitTime; //待機時間
 	private float passedTime; //経過時間
@@ -82,7 +83,7 @@ public class SpriteMove : MonoBehaviour {
 						// still runs and advances the step.
 						waitTime = 0.01f;
 					}
-					transform.localPosition = thisStep.targetPosition;
+					transform.localPosition = stepTarget;
 				} else {
 					transform.localPosition = position;
 				}
@@ -109,6 +110,7 @@ public class SpriteMove : MonoBehaviour {
 		if (moveStatus[actionStep].holdStartingPosition == true) {
 			targetPosition += position;
 		}
+		stepTarget = targetPosition;
 		deltaScale = targetPosition - position;
 	}
 

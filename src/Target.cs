@@ -14,9 +14,8 @@ public class Target : MonoBehaviour {
   float lifeTime = 5.0f;
 
   void Awake() {
-    // Random.value can return 1.0, which would make the index equal Length and go out of range;
-    // otherwise picks 0..Length-1 evenly.
-    targetId = (int)(Random.value * targetStatus.Length);
+    // Picks 0..Length-1 evenly; the modulo folds the rare Random.value of 1.0 onto index 0.
+    targetId = (int)(Random.value * targetStatus.Length) % targetStatus.Length;
   }
   
   // Use this for initialization
