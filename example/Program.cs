@@ -4,7 +4,7 @@ using System;
 using UnityEngine;
 
 public static class Program {
-  const float FrameTime = 1f / 30f;
+  public const float FrameTime = 1f / 30f;
   static readonly Vector3[] bowRest = { new Vector3(-20f, -20f), new Vector3(20f, -20f) };
 
   // Builds the scene as Unity would load it from the scene file.

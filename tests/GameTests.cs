@@ -9,8 +9,6 @@ using Random = UnityEngine.Random;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class GameTests {
-  const float FrameTime = 1f / 30f;
-
   public GameTests() {
     Program.BuildScene();
   }
@@ -20,7 +18,7 @@ public class GameTests {
   // Plays until a target appears.
   static GameObject Spawn() {
     int count = Targets().Length;
-    while (Targets().Length == count) Program.Wait(FrameTime);
+    while (Targets().Length == count) Program.Wait(Program.FrameTime);
     return Targets()[count];
   }
 
@@ -68,7 +66,7 @@ public class GameTests {
     creater.Set("waitTime", 0.502f);
     int most = 0;
     for (int i = 0; i < 150; i++) {
-      Program.Wait(FrameTime);
+      Program.Wait(Program.FrameTime);
       most = Math.Max(most, Targets().Length);
     }
     Assert.Equal(5, most);
@@ -93,7 +91,7 @@ public class GameTests {
     int count = Engine.Count;
     Assert.Equal("", Output(() => Burst(target, 2)));
     Assert.Equal(count, Engine.Count);
-    Program.Wait(FrameTime);
+    Program.Wait(Program.FrameTime);
     bow.tag = "Bow";
     string log = Output(() => Burst(target, 2));
     Assert.Contains("PLAYER2 hit " + target.GetComponent<SpriteRenderer>().sprite.name + ", score 1", log);
