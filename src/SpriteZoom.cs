@@ -44,10 +44,10 @@ public class SpriteZoom : MonoBehaviour {
 				ZoomStatus thisStep = zoomStatus[actionStep];
 				Vector3 nowScale = transform.localScale;
 				float timeAdded = Time.deltaTime;
-				passedTime += timeAdded;
 				if (timeAdded > 0.2f) {
 					timeAdded = 0.2f;
 				}
+				passedTime += timeAdded;
 				// With deltaScale (1,1), actionVelocity 0.5 and a 0.1 second frame, the scale
 				// grows by (0.2,0.2).
 				Vector3 deltaZoom = deltaScale * (timeAdded / thisStep.actionVelocity);
