@@ -41,7 +41,7 @@ namespace UnityEngine {
     }
 
     public static T FindObjectOfType<T>() where T : Object {
-      return Engine.objects.SelectMany(g => g.parts).OfType<T>().FirstOrDefault();
+      return Engine.Components.OfType<T>().FirstOrDefault();
     }
   }
 
@@ -115,6 +115,8 @@ namespace UnityEngine {
     static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
     public static int Count => objects.Count;
+    // Every component of the live objects, read afresh at each use.
+    internal static IEnumerable<Component> Components => objects.SelectMany(g => g.parts);
 
     public static void NewScene() {
       objects.ForEach(g => g.gone = true);
@@ -146,9 +148,9 @@ namespace UnityEngine {
       Time.deltaTime = deltaTime;
       Time.time += deltaTime;
       foreach (string message in new[] { "Awake", "Start", "Update" }) {
-        foreach (Component c in objects.SelectMany(g => g.parts).ToList()) Call(c, message);
+        foreach (Component c in Components.ToList()) Call(c, message);
       }
-      List<Collider2D> colliders = objects.SelectMany(g => g.parts).OfType<Collider2D>().ToList();
+      List<Collider2D> colliders = Components.OfType<Collider2D>().ToList();
       HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
       foreach (Collider2D a in colliders) {
         foreach (Collider2D b in colliders) {
