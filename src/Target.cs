@@ -52,11 +52,11 @@ public class Target : MonoBehaviour {
       
       // Each hit spawns 40 type particles plus 20 stars, so 60 objects per burst.
       for (int i = 0; i < 40; i++) {
-        GameObject particle = (GameObject)Instantiate(targetStatus[targetId].particleObject, transform.position, Quaternion.identity);
+        Instantiate(targetStatus[targetId].particleObject, transform.position, Quaternion.identity);
       }
       
       for (int i = 0; i < 20; i++) {
-        GameObject star = (GameObject)Instantiate(starParticleObject, transform.position, Quaternion.identity);
+        Instantiate(starParticleObject, transform.position, Quaternion.identity);
       }
       
       SingletonMonoBehaviour<SeManager>.Instance.PlayHitSound();
