@@ -20,7 +20,7 @@ public class SpriteMove : MonoBehaviour {
 	[SerializeField] private bool loop; //最後まで来たら最初に戻るかどうか
 	private bool isActive;
 	private Vector2 position;
-	private Vector2 deltaScale;
+	private Vector2 deltaPosition;
 	private Vector2 stepTarget; //ステップ終了時の目標の位置
 	private int actionStep;
 	private float waitTime; //待機時間
@@ -51,9 +51,9 @@ public class SpriteMove : MonoBehaviour {
 					timeAdded = 0.2f;
 				}
 				passedTime += timeAdded;
-				// actionVelocity is the step length in seconds. With deltaScale (4,0),
+				// actionVelocity is the step length in seconds. With deltaPosition (4,0),
 				// actionVelocity 2 and a 0.1 second frame, the object moves (0.2,0).
-				Vector2 deltaMovement = deltaScale * (timeAdded / thisStep.actionVelocity);
+				Vector2 deltaMovement = deltaPosition * (timeAdded / thisStep.actionVelocity);
 				position += deltaMovement;
 
 				if (waitTime > 0f) {
@@ -62,10 +62,10 @@ public class SpriteMove : MonoBehaviour {
 						waitTime = 0f;
 						if (actionStep < moveStatus.Length - 1) {
 							actionStep++;
-							SetDeltaScale();
+							SetDeltaPosition();
 						} else if (loop == true) {
 							actionStep = 0;
-							SetDeltaScale();
+							SetDeltaPosition();
 						} else {
 							//終了
 							actionStep = 0;
@@ -98,11 +98,11 @@ public class SpriteMove : MonoBehaviour {
 			startPosition = transform.localPosition;
 		}
 		transform.localPosition = startPosition;
-		SetDeltaScale();
+		SetDeltaPosition();
 	}
 
 	//移動量を再計算する関数
-	private void SetDeltaScale() {
+	private void SetDeltaPosition() {
 		Vector2 targetPosition = moveStatus[actionStep].targetPosition;
 		passedTime = 0f;
 		position = this.transform.localPosition;
@@ -111,7 +111,7 @@ public class SpriteMove : MonoBehaviour {
 			targetPosition += position;
 		}
 		stepTarget = targetPosition;
-		deltaScale = targetPosition - position;
+		deltaPosition = targetPosition - position;
 	}
 
 	public bool GetIsActive() {
